@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CAgent
+{
+	private string m_name;
+
+	public CAgent(string name)
+	{
+		m_name = name;
+	}
+
+	public string GetName()
+	{
+		return m_name;
+	}
+}

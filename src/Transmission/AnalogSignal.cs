@@ -1,0 +1,11 @@
+using UnityEngine;
+using UniRx;
+
+namespace Transmission
+{
+    public class AnalogSignal : Signal
+    {
+        public float Value;
+
+        }
+}

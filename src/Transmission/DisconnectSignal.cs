@@ -1,0 +1,13 @@
+using UnityEngine;
+using UniRx;
+
+namespace Transmission
+{
+    public class DisconnectSignal : Signal
+    {
+
+        public DisconnectSignal()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UniRx;
+using UnityEngine;
+
+namespace Transmission
+{
+    public interface Linkable
+    {
+        IObservable<Signal> SignalSender { get; }
+        IObserver<Signal> SignalReciever { get; }
+
+        bool CanAttachTo(Linkable other);
+    }
+}
