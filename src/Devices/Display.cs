@@ -47,6 +47,7 @@ namespace Devices
             else if (signal is Transmission.DisconnectSignal)
             {
                 Text.text = string.Empty;
+                return;
             }
             Text.text = "X";
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Audio;
 using UniRx;
-using UniRx.Triggers;
 
 namespace Sound
 {
