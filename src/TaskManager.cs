@@ -77,6 +77,10 @@ public class TaskManager : MonoBehaviour
             Debug.Log("Listen to Task");
             t.COMPLETED += () => OnTaskComplete(t);
         }
+
+        // A day without tasks is done at once
+        if (ActiveTasks.Count == 0)
+            NextDay();
     }
 
     void OnTaskComplete(Task t)

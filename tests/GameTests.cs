@@ -92,7 +92,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Reply_TheRightWordToHavanaEndsMonday()
+	public void Reply_TheRightWordEndsEachDay_UntilTheGameEnds()
 	{
 		TaskManager tasks = Find<TaskManager>("TaskManager");
 		Do("scroll Knob 40", "drag Jack2a KeyboardSocket", "drag Jack2b RadioIn");
@@ -106,6 +106,10 @@ public class GameTests
 		Assert.Null(HamRadio.Moscow.LocationData.GetMessage());
 		Assert.Equal("washingtonnoah", HamRadio.London.LocationData.GetMessage().m_sMessage);
 		Assert.Equal("berlinpostman", HamRadio.Havana.LocationData.GetMessage().m_sMessage);
+
+		// Tuesday's and Wednesday's words; the days without tasks then pass to the game's end.
+		Do("scroll Knob 40", "type noah", "scroll Knob -50", "type postman", "scroll Knob 50", "type tea", "scroll Knob -50", "type river");
+		Assert.Equal(15, tasks.Day);
 	}
 
 	[Fact]
