@@ -14,7 +14,7 @@ public class SocketValueSwapper : MonoBehaviour, Transmission.Linkable
     {
         if(Target != null)
         {
-            var link = Transmission.Link.Attach(this, Target);
+            Transmission.Link.Attach(this, Target);
         }
 
     }

@@ -28,7 +28,7 @@ namespace Devices
             DisplayChanged(new Transmission.DisconnectSignal());
             if (Source != null)
             {
-                var link = Transmission.Link.Attach(this, Source);
+                Transmission.Link.Attach(this, Source);
             }
         }
 

@@ -59,7 +59,7 @@ namespace Devices
             Debug.Log("SenderComponent:" + SenderComponent);
             if (OutSocket != null)
             {
-                var link = Transmission.Link.Attach(this, OutSocket);
+                Transmission.Link.Attach(this, OutSocket);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Devices
             public HamRadioSender(HamRadio parentRadio)
             {
                 stream = new Subject<Transmission.Signal>();
-                var link = Transmission.Link.Attach(this, parentRadio.InSocket);
+                Transmission.Link.Attach(this, parentRadio.InSocket);
             }
 
             #region Linkable

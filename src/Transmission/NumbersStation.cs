@@ -119,9 +119,6 @@ namespace Transmission
                 messageList.Add(-2);
 
                 int[] message = messageList.ToArray();
-              
-                string key = string.Empty;
-                for (int i = 0; i < message.Length; i++) key += message[i] + " ";            
 
                 currentMessageIndex = 0;
                 do
